@@ -460,6 +460,8 @@ public class Tower : MonoBehaviour {
         UIManager.Instance.ToggleBottomUI();
         UIManager.Instance.SetResult(m_floor);
         SPASAdManager.Instance.ShowAdMobInterstisial();
+        // stop() turned touch off; the result screen takes the tap that restarts.
+        TouchManager.Instance.isTouchEnabled = true;
     }
 
     public void OnRestartWhiteIn() {

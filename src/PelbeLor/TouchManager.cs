@@ -23,6 +23,16 @@ namespace PelbeLor
             set { m_isTouchEnabled = value; }
         }
 
+        public override void Initialize()
+        {
+            SystemManager.Instance.SetOnBackPressCallback(showExitDialog);
+        }
+
+        void showExitDialog()
+        {
+            new MobileNativeDialog("EXIT", "Do you want to exit?").addEventListener("complete", OnExitDialogClose);
+        }
+
         void OnDestroy()
         {
             clearTouchList();
@@ -139,9 +149,8 @@ namespace PelbeLor
 
         private void sortTouchList()
         {
-            // Sorts in descending order. The subtraction overflows when priorities are far apart,
-            // for example int.MaxValue against a negative value.
-            m_touchObjectList.Sort((x,y) => {return y.GetPriority() - x.GetPriority();});
+            // Sorts in descending order.
+            m_touchObjectList.Sort((x,y) => {return y.GetPriority().CompareTo(x.GetPriority());});
 
             m_isNeedSort = false;
         }
