@@ -61,6 +61,7 @@ public static class GameScene
         GameObject feverFrame = make("FeverFrame", null);
         feverFrame.AddComponent<Animator>().AddClip("Fever_Disappear", 0.5f);
         feverFrame.AddComponent<AudioSource>();
+        feverFrame.AddComponent<SpriteRenderer>().sprite = blank("Frame", 720, 1280);
 
         for (int i = 1; i <= 2; i++)
         {

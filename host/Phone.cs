@@ -68,7 +68,7 @@ public static class Phone
 
     /// <summary>
     /// The screen as lines: each shown label with its text, each shown sprite with its place and
-    /// width in world units, and each animation with its clip.
+    /// width in world units, each UI image, each animation with its clip, and the buttons.
     /// </summary>
     public static List<string> Show()
     {
@@ -86,9 +86,22 @@ public static class Phone
             {
                 Vector3 position = sprite.transform.position;
                 float width = sprite.sprite.texture.width * sprite.transform.localScale.x / 100.0f;
-                lines.Add(string.Format(CultureInfo.InvariantCulture, "sprite {0}: x {1:0.00}, y {2:0.00}, width {3:0.00}", sprite.name, position.x, position.y, width));
+                lines.Add(string.Format(CultureInfo.InvariantCulture, "sprite {0} ({1}): x {2:0.00}, y {3:0.00}, width {4:0.00}", sprite.name, sprite.sprite.name, position.x, position.y, width));
             }
         }
+        foreach (UI2DSprite image in UnityEngine.Object.FindObjectsOfType<UI2DSprite>())
+        {
+            if (null != image.sprite2D)
+            {
+                lines.Add(string.Format("image {0}: {1}", image.name, image.sprite2D.name));
+            }
+        }
+        List<string> buttons = new List<string>();
+        foreach (UIButton button in UnityEngine.Object.FindObjectsOfType<UIButton>())
+        {
+            buttons.Add(button.name + (button.isShownEnabled ? string.Empty : " (greyed)"));
+        }
+        lines.Add("buttons: " + string.Join(", ", buttons));
         foreach (Animator animator in UnityEngine.Object.FindObjectsOfType<Animator>())
         {
             if (animator.enabled && null != animator.playingClip)
