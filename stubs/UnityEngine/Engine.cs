@@ -144,13 +144,13 @@ namespace UnityEngine
         /// Calls the named method, public or private, on every script of the object, as SendMessage
         /// does.
         /// </summary>
-        internal static void SendMessage(GameObject target, string method, params object[] args)
+        internal static void SendMessage(GameObject target, string method)
         {
             foreach (Component component in target.m_components.ToArray())
             {
                 if (component is MonoBehaviour behaviour && !behaviour.m_isDestroyed)
                 {
-                    Send(behaviour, method, args);
+                    Send(behaviour, method);
                 }
             }
         }
@@ -366,16 +366,16 @@ namespace UnityEngine
         /// Calls a message by name, private ones and those of base classes too. An error in one
         /// script is printed and the frame goes on, as in the engine.
         /// </summary>
-        internal static void Send(Component target, string method, params object[] args)
+        internal static void Send(Component target, string method)
         {
-            MethodInfo info = find(target.GetType(), method, args.Length);
+            MethodInfo info = find(target.GetType(), method);
             if (null == info)
             {
                 return;
             }
             try
             {
-                info.Invoke(target, args);
+                info.Invoke(target, null);
             }
             catch (TargetInvocationException e)
             {
@@ -383,7 +383,7 @@ namespace UnityEngine
             }
         }
 
-        private static MethodInfo find(Type type, string method, int argCount)
+        private static MethodInfo find(Type type, string method)
         {
             if (m_methods.TryGetValue((type, method), out MethodInfo found))
             {
@@ -393,7 +393,7 @@ namespace UnityEngine
             {
                 foreach (MethodInfo info in each.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (info.Name == method && info.GetParameters().Length == argCount)
+                    if (info.Name == method && 0 == info.GetParameters().Length)
                     {
                         found = info;
                         break;
