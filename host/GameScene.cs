@@ -119,6 +119,23 @@ public static class GameScene
         button(ready, "BtFeverStart", tower.OnClickBtFeverStart);
         button(panel(root, "GameBoosterUI"), "BtUndo", tower.OnClickBtUndo);
 
+        GameObject bottom = panel(root, "BottomUI");
+        button(bottom, "BtDinosaur", () => openDinosaurUI(root));
+        button(bottom, "BtSound", () => OptionManager.Instance.ToggleSound());
+        button(bottom, "BtRate", () => SPASAdManager.Instance.ShowRateUsPopup());
+        button(bottom, "BtMoreApps", () => SPASAdManager.Instance.ShowChartBoostMoreApps());
+        button(bottom, "BtNoAds", () => PurchaseManager.Instance.PurchaseNoAds());
+        button(bottom, "BtDonation", () => PurchaseManager.Instance.PurchaseDonation());
+        button(bottom, "BtInfiniteChoco", () => PurchaseManager.Instance.Purchase(GameManager.m_kInfiniteChocoProductId));
+        button(bottom, "BtRestore", () => PurchaseManager.Instance.Restore());
+    }
+
+    /// <summary>
+    /// The dinosaur popup is made anew on each open, as a prefab's instance would be: DinosaurUI
+    /// reads the current dinosaur in its Start. Its own close button destroys it.
+    /// </summary>
+    private static void openDinosaurUI(GameObject root)
+    {
         GameObject popup = panel(root, "DinosaurUI");
         DinosaurUI dinosaurUI = popup.AddComponent<DinosaurUI>();
         popup.AddComponent<PopUpResize>();
@@ -127,22 +144,13 @@ public static class GameScene
         button(popup, "BtRight", dinosaurUI.OnClickBtRight);
         button(popup, "BtUnlock", dinosaurUI.OnClickBtUnlcok);
         button(popup, "BtSelect", dinosaurUI.OnClickBtSelect);
-        button(popup, "BtClose", () => popup.SetActive(false));
+        button(popup, "BtClose", () => UnityEngine.Object.Destroy(popup));
         make("UnlockIcon", popup);
         make("SelectedIcon", popup);
         GameObject dino = make("Dino", popup);
         dino.AddComponent<DinoPortrait>();
         dino.AddComponent<UI2DSprite>();
-
-        GameObject bottom = panel(root, "BottomUI");
-        button(bottom, "BtDinosaur", () => popup.SetActive(true));
-        button(bottom, "BtSound", () => OptionManager.Instance.ToggleSound());
-        button(bottom, "BtRate", () => SPASAdManager.Instance.ShowRateUsPopup());
-        button(bottom, "BtMoreApps", () => SPASAdManager.Instance.ShowChartBoostMoreApps());
-        button(bottom, "BtNoAds", () => PurchaseManager.Instance.PurchaseNoAds());
-        button(bottom, "BtDonation", () => PurchaseManager.Instance.PurchaseDonation());
-        button(bottom, "BtInfiniteChoco", () => PurchaseManager.Instance.Purchase(GameManager.m_kInfiniteChocoProductId));
-        button(bottom, "BtRestore", () => PurchaseManager.Instance.Restore());
+        popup.SetActive(true);
     }
 
     private static GameObject make(string name, GameObject parent)
