@@ -26,11 +26,6 @@ namespace UnionAssets.FLE
             m_listeners.Add(new KeyValuePair<string, Delegate>(name, listener));
         }
 
-        public void removeEventListener(string name, Action listener)
-        {
-            m_listeners.Remove(new KeyValuePair<string, Delegate>(name, listener));
-        }
-
         public void removeEventListener(string name, Action<CEvent> listener)
         {
             m_listeners.Remove(new KeyValuePair<string, Delegate>(name, listener));
