@@ -40,26 +40,29 @@ public class ScreenManager : TMonoSingleton<ScreenManager> {
     }
     
     /// <summary>
-    /// Called from the flash animation; the callback is cleared so it runs at most once per Splash.
+    /// Called from the flash animation; the callback is cleared before it runs, so it runs at most
+    /// once per Splash and may start another Splash.
     /// </summary>
     public void OnWhiteInCallback() {
         if (null != m_whiteInCallback) {
-            m_whiteInCallback();
+            ScreenCallbackFunction callback = m_whiteInCallback;
             m_whiteInCallback = null;
+            callback();
         }
     }
     
     /// <summary>
     /// Ends the splash state even when no callback was given, so IsInSplash always resets once the
-    /// flash finishes.
+    /// flash finishes. Both are done before the callback runs, so that it may start another Splash.
     /// </summary>
     public void OnWhiteOutCallback() {
-        if (null != m_whiteOutCallback) {
-            m_whiteOutCallback();
-            m_whiteOutCallback = null;
-        }
-        
+        ScreenCallbackFunction callback = m_whiteOutCallback;
+        m_whiteOutCallback = null;
         m_isSplash = false;
+        
+        if (null != callback) {
+            callback();
+        }
     }
     
     public void ShowFeverAppear() {

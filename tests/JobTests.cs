@@ -324,5 +324,10 @@ public class JobTests : GameTest
         Phone.Wait(40);
         Sees("label LabelScore: 10 ft");
         Assert.Equal(2, Floors().Count);
+        int whiteIns = 0;
+        ScreenManager.Instance.Splash(() => ScreenManager.Instance.Splash(() => whiteIns++, () => ScreenManager.Instance.Splash(null, null)), null);
+        Phone.Wait(60);
+        Assert.Equal(1, whiteIns);
+        Assert.True(ScreenManager.Instance.IsInSplash);
     }
 }
