@@ -276,7 +276,7 @@ public class JobTests : GameTest
         Assert.Contains("Ad: banner 2 created (MEDIUM_RECTANGLE, MiddleCenter)", Printed);
         Assert.Equal(2, Printed.Split("MEDIUM_RECTANGLE").Length);
         Phone.Click("BtRate");
-        Assert.Contains("Rate us: Like this game?: Please rate to support future updates! (example.app.id)", Printed);
+        Assert.Contains("Rate us: Like this game?: Please rate to support future updates! (market://details?id=example.app.id)", Printed);
         Phone.Click("BtMoreApps");
         Assert.Contains("Chartboost: more apps shown", Printed);
     }

@@ -306,8 +306,8 @@ namespace PelbeLor
 
             MobileNativeRateUs rateUs = new MobileNativeRateUs("Like this game?", "Please rate to support future updates!");
             rateUs.SetAppleId(m_rateUsAppId);
-            // The same id is passed for both platforms.
-            rateUs.SetAndroidAppUrl(m_rateUsAppId);
+            // Android takes the store link to the same id.
+            rateUs.SetAndroidAppUrl("market://details?id=" + m_rateUsAppId);
             rateUs.Start();
         }
 
