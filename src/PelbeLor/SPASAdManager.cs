@@ -85,8 +85,9 @@ namespace PelbeLor
         {
             m_isNoAdModeActivate = true;
 
-            // Only the bottom banner is destroyed; the middle banner is not touched here.
+            // The bottom banner is destroyed and the middle banner hidden; it is not shown again.
             HideAdMobBanner();
+            HideAdMobMiddleBanner();
         }
 
         public void InitAdMob()
