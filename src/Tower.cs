@@ -409,6 +409,7 @@ public class Tower : MonoBehaviour {
         m_currentFloor.SetPosition(pos);
         m_currentFloor.SetWidth(width);
 
+        Floor placedFloor = m_currentFloor;
         // If this SUPER pushes the streak past 4, bonus floors are queued and no moving floor is
         // built here. The last bonus drop builds it instead.
         if (!(isSuper && checkFeverAndStart())) {
@@ -424,7 +425,7 @@ public class Tower : MonoBehaviour {
             }
         }
 
-        makeFloorEffect(m_beforeFloor);
+        makeFloorEffect(placedFloor);
         CameraManager.Instance.MoveForce(new Vector3(0, m_beforeFloor.GetHeight() / 100.0f), 0.25f);
 
         // Floor counting starts at 10, so 10 means nothing has been placed yet. The first
