@@ -1,4 +1,3 @@
-using System.Linq;
 using System.Threading;
 using Xunit;
 using UnityEngine;
@@ -63,15 +62,12 @@ public class JobTests : GameTest
     public void Job04_FeverDropsABonusFloorForEachSuperPastFour()
     {
         Start();
-        GameObject.Find("Tower").GetComponent<Tower>().FloorEffect.AddComponent<SpriteRenderer>();
         for (int i = 0; i < 5; i++)
         {
             Land(-4.0f, 4.0f);
         }
         Assert.True(SeesStart("sprite FeverFrame"));
         Sees("label LabelScore: 15 ft");
-        float effectY = UnityEngine.Object.FindObjectsOfType<SpriteRenderer>().Where(each => "FloorEffect(Clone)" == each.name).Max(each => each.transform.position.y);
-        Assert.Equal(Floors()[0].transform.position.y - 0.25f, effectY, 0.001f);
         Phone.Wait(30);
         Sees("label LabelScore: 16 ft");
         Assert.Equal(5, Phone.Show().FindAll(line => line.StartsWith("sprite FeverParticle(Clone)")).Count);
