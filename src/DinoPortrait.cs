@@ -5,10 +5,9 @@ using UnityEngine;
 /// </summary>
 public class DinoPortrait : MonoBehaviour {
     /// <summary>
-    /// Same sprite sets as Tower.SetDino: the id minus 2, with dinosaur 1 in set 7.
+    /// The head of the dinosaur's sprite set, the one the tower uses.
     /// </summary>
     public void SetDino(int id) {
-        string add = (1 == id) ? "7" : (id - 2).ToString();
-        GetComponent<UI2DSprite>().sprite2D = Resources.Load<Sprite>("Sprites/dino0" + add + "_01");
+        GetComponent<UI2DSprite>().sprite2D = Resources.Load<Sprite>(Tower.GetDinoSpritePath(id) + "01");
     }
 }

@@ -572,13 +572,10 @@ public class Tower : MonoBehaviour {
     }
 
     /// <summary>
-    /// Sprite sets are chosen by the id minus 2, except that id 1 maps to set 7. The suffixes
-    /// select head 01, body 00, floor 02 and neck 03.
+    /// The suffixes select head 01, body 00, floor 02 and neck 03.
     /// </summary>
     public void SetDino(int id) {
-        string add = (id - 2).ToString();
-        if(id == 1) add = "7";
-        string path = "Sprites/dino0"+add+"_";
+        string path = GetDinoSpritePath(id);
 
         m_head.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>(path + "01");
         m_body.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>(path + "00");
@@ -588,5 +585,14 @@ public class Tower : MonoBehaviour {
         // sprite.
         FloorObject.GetComponent<SpriteRenderer>().sprite = sprite;
         m_neckLink.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>(path + "03");
+    }
+
+    /// <summary>
+    /// Sprite sets are chosen by the id minus 2, except that id 1 maps to set 7.
+    /// </summary>
+    public static string GetDinoSpritePath(int id) {
+        string add = (id - 2).ToString();
+        if(id == 1) add = "7";
+        return "Sprites/dino0"+add+"_";
     }
 }
