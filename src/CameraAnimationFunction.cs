@@ -5,6 +5,6 @@ public class CameraAnimationFunction : MonoBehaviour {
 	/// Forwards the intro's end to the single CameraManager instance.
 	/// </summary>
 	public void OnIntroFinish(){
-		(CameraManager.Instance as CameraManager).OnIntroFinish ();
+		CameraManager.Instance.OnIntroFinish ();
 	}
 }

@@ -37,9 +37,9 @@ public class CameraManager : TMonoSingleton<CameraManager> {
 				ratio = 1.0f;
 			}
 			Vector3 pos = m_startPosition;
-			pos.x += (((m_destination.x -m_startPosition.x) * ratio));
-			pos.y += (((m_destination.y -m_startPosition.y) * ratio));
-			pos.z += (((m_destination.z -m_startPosition.z) * ratio));
+			pos.x += (m_destination.x - m_startPosition.x) * ratio;
+			pos.y += (m_destination.y - m_startPosition.y) * ratio;
+			pos.z += (m_destination.z - m_startPosition.z) * ratio;
 			
 			
 			Camera.main.transform.position = pos;

@@ -54,7 +54,7 @@ public class Floor : MonoBehaviour {
                 // Width is in sprite pixels; dividing by 100 turns it into world units.
                 float width = GetWidth() / 100.0f;
                 Vector3 screenPos = new Vector3(Screen.width * (1 == direction ? 1 : 0), 0.0f);
-                screenPos.z = -UnityEngine.Camera.main.transform.position.z;
+                screenPos.z = -Camera.main.transform.position.z;
                 Vector3 wall = Camera.main.ScreenToWorldPoint(screenPos);
                 // Pulls the bounce point in by half the block so its edge, not its centre, meets
                 // the screen side.
@@ -117,7 +117,7 @@ public class Floor : MonoBehaviour {
 
         float width = GetWidth() / 100.0f;
         Vector3 screenPos = new Vector3(Screen.width * (1 == direction ? 1 : 0), 0.0f);
-        screenPos.z = -UnityEngine.Camera.main.transform.position.z;
+        screenPos.z = -Camera.main.transform.position.z;
         Vector3 wall = Camera.main.ScreenToWorldPoint(screenPos);
         wall.x += (width / 2) * -direction;
 

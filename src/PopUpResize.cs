@@ -25,7 +25,7 @@ public class PopUpResize : MonoBehaviour {
         
         // Target width is 300 density-independent units, e.g. 480 pixels at 256 dpi, rounded up to
         // the next multiple of 150 and then padded by 5%.
-        float standScreenSize = 300f * ((float)Screen.dpi / 160f);
+        float standScreenSize = 300f * (Screen.dpi / 160f);
         float standWidth = 150f;
         for (; standWidth < standScreenSize; standWidth += 150f) {
         }
@@ -34,7 +34,7 @@ public class PopUpResize : MonoBehaviour {
         
         // Ratio of the wanted pixel width to the pixel width the background currently covers on
         // screen.
-        float resize = standWidth / (float)Screen.width / (widgetWidth / panel.width);
+        float resize = standWidth / Screen.width / (widgetWidth / panel.width);
         transform.localScale = new Vector3(resize, resize);
         m_isResize = true;
     }

@@ -33,7 +33,7 @@ public class Tower : MonoBehaviour {
     private void Start() {
         m_neckList = new List<Floor>();
 
-        m_firstFloor = this.transform.transform.FindChild("FirstFloor").gameObject.GetComponent<Floor>();
+        m_firstFloor = this.transform.FindChild("FirstFloor").gameObject.GetComponent<Floor>();
 
         m_neckLink = this.transform.FindChild("Neck").gameObject;
         m_neckLink.SetActive(false);
