@@ -99,7 +99,7 @@ public class DinosaurUI : MonoBehaviour
 
     void select(int id)
     {
-        UserManager.Instance.SetCurrentDino(m_index);
+        UserManager.Instance.SetCurrentDino(id);
     }
 
     #endregion

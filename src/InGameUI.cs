@@ -31,10 +31,10 @@ public class InGameUI : MonoBehaviour {
     /// <summary>
     /// The tutorial hint is shown at floor 10 and hidden again at floor 11.
     /// </summary>
-    public void SetTutorialProgress(int m_floor) {
-        if (11 == m_floor) {
+    public void SetTutorialProgress(int floor) {
+        if (11 == floor) {
             CloseTutorial();
-        } else if (10 == m_floor) {
+        } else if (10 == floor) {
             OpenTutorial();
         }
     }
