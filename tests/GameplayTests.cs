@@ -2,10 +2,10 @@ using System.Threading;
 using Xunit;
 using UnityEngine;
 
-public class JobTests : GameTest
+public class GameplayTests : GameTest
 {
     [Fact]
-    public void Job01_StartReadiesTheFirstGameAfterTheIntro()
+    public void StartReadiesTheFirstGameAfterTheIntro()
     {
         GameScene.Build();
         Phone.Wait(45);
@@ -21,7 +21,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job02_StackCutsTheOverhangAndRaisesTheTower()
+    public void StackCutsTheOverhangAndRaisesTheTower()
     {
         Start();
         float speed = Slide();
@@ -37,7 +37,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job03_RatingsPaySuperAndAwesomeAndOtherTapsBreakTheStreak()
+    public void RatingsPaySuperAndAwesomeAndOtherTapsBreakTheStreak()
     {
         Start();
         Land(-4.0f, 4.0f);
@@ -59,7 +59,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job04_FeverDropsABonusFloorForEachSuperPastFour()
+    public void FeverDropsABonusFloorForEachSuperPastFour()
     {
         Start();
         for (int i = 0; i < 5; i++)
@@ -82,7 +82,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job05_GameOverShowsTheDinosaurAndSavesTheRecords()
+    public void GameOverShowsTheDinosaurAndSavesTheRecords()
     {
         Start();
         Land(-4.0f, 4.0f);
@@ -100,7 +100,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job06_ATapOnTheResultRestartsWithTheCurrentDinosaur()
+    public void ATapOnTheResultRestartsWithTheCurrentDinosaur()
     {
         PlayerPrefs.SetInt("CurrentDino", 4);
         Start();
@@ -117,7 +117,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job07_BoostersSpendChocoOnFloors()
+    public void BoostersSpendChocoOnFloors()
     {
         PlayerPrefs.SetInt("Choco", 30000);
         Start();
@@ -144,7 +144,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job08_DinosaurPopupUnlocksAndSelectsDinosaurs()
+    public void DinosaurPopupUnlocksAndSelectsDinosaurs()
     {
         PlayerPrefs.SetInt("Choco", 50000);
         PlayerPrefs.SetInt("Dino3", 1);
@@ -176,7 +176,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job09_SoundButtonMutesAndPauseMutesForAWhile()
+    public void SoundButtonMutesAndPauseMutesForAWhile()
     {
         Start();
         Phone.Click("BtPause");
@@ -193,7 +193,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job10_PauseHoldsTheFloorAndTheCamera()
+    public void PauseHoldsTheFloorAndTheCamera()
     {
         Start();
         Land(30.0f, 60.0f);
@@ -215,7 +215,7 @@ public class JobTests : GameTest
     /// The back key is read at most once in 0.2 s of real time, hence the sleeps.
     /// </summary>
     [Fact]
-    public void Job11_BackKeyClosesChartboostFirstThenAsksToExit()
+    public void BackKeyClosesChartboostFirstThenAsksToExit()
     {
         Start();
         Lose();
@@ -235,7 +235,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job12_UnpaidPurchasesGrantNothingAndRestoreRereadsPurchases()
+    public void UnpaidPurchasesGrantNothingAndRestoreRereadsPurchases()
     {
         Start();
         Lose();
@@ -261,7 +261,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job13_AdsShowBannersAndAnInterstitialFromTheThirdGameOver()
+    public void AdsShowBannersAndAnInterstitialFromTheThirdGameOver()
     {
         UnityEngine.Random.InitState(1);
         Start();
@@ -282,7 +282,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job14_SavedDataSurvivesARestartOfTheProgram()
+    public void SavedDataSurvivesARestartOfTheProgram()
     {
         PlayerPrefs.SetInt("Choco", 50000);
         Start();
@@ -309,7 +309,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job15_TouchIsOffBeforeTheGameIsReadyAndDuringTheRestartFlash()
+    public void TouchIsOffBeforeTheGameIsReadyAndDuringTheRestartFlash()
     {
         GameScene.Build();
         Phone.Wait(60);
