@@ -31,7 +31,7 @@ namespace PelbeLor
             m_onUpdatePauseCallback = new List<VoidCallback>();
             m_onUpdateResumeCallback = new List<VoidCallback>();
 
-            StartCoroutine(PauseCoroutine());
+            StartCoroutine(BackKeyCoroutine());
         }
 
         void OnApplicationPause(bool pauseStatus)
@@ -50,7 +50,7 @@ namespace PelbeLor
         /// Polls Escape every frame with a 0.2 second cooldown, because GetKey stays true while
         /// held and would otherwise fire every frame.
         /// </summary>
-        System.Collections.IEnumerator PauseCoroutine()
+        System.Collections.IEnumerator BackKeyCoroutine()
         {
             DateTime delayTime = DateTime.UtcNow;
 
